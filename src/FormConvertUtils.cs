@@ -24,17 +24,18 @@ namespace Melnovel.UILibrary
 		{
 			foreach (Control c in (obj as Control).Controls)
 			{
-				if (c is TextBox)
+				// A control without an ID has no key, so it is skipped; its children are still read.
+				if (c.ID != null && c is TextBox)
 				{
 					// Hashtable.Add throws on a duplicate key, so every collected control needs a
 					// distinct ID across the whole tree.
 					ht.Add(c.ID, (c as TextBox).Text);
 				}
-				else if (c is DropDownList)
+				else if (c.ID != null && c is DropDownList)
 				{
 					ht.Add(c.ID, (c as DropDownList).SelectedValue.ToString());
 				}
-				else if (c is HtmlTextArea)
+				else if (c.ID != null && c is HtmlTextArea)
 				{
 					ht.Add(c.ID, (c as HtmlTextArea).Value);
 				}
@@ -89,7 +90,7 @@ namespace Melnovel.UILibrary
 				{
 					// Each entry must hold a String array; any other type makes the cast below
 					// throw.
-					if (ht.ContainsKey(c.ID))
+					if (c.ID != null && ht.ContainsKey(c.ID))
 					{
 						(c as DropDownList).DataSource = (String[])ht[c.ID];
 						(c as DropDownList).DataBind();
@@ -106,8 +107,6 @@ namespace Melnovel.UILibrary
 		/// <param name="sign">1:放开,0:不放开</param>
 		public static void InitUIControl(Object obj, Boolean sign)
 		{
-			// Only direct children are changed here; controls inside nested containers keep their
-			// state.
 			foreach (Control c in (obj as Control).Controls)
 			{
 				if (c is TextBox)
@@ -130,6 +129,8 @@ namespace Melnovel.UILibrary
 				{
 					(c as Label).Enabled = sign;
 				}
+				// Recursion also changes controls nested inside other containers.
+				InitUIControl(c, sign);
 			}
 
 		}

@@ -107,7 +107,7 @@ namespace Melnovel.UILibrary
 		protected virtual void UITypeIsView()
 		{
 			// Passing false disables text boxes, drop-downs, text areas and labels and hides
-			// buttons, but only among this control's direct children.
+			// buttons, nested controls too.
 			FormConvertUtils.InitUIControl(this, false);
 		}
 		/// <summary>

@@ -66,6 +66,7 @@ namespace Melnovel.UILibrary.Tests
 			form.City.SelectedValue = "Rome";
 			form.Note.Value = "hi";
 			form.Inner.Text = "deep";
+			form.Box.Controls.Add(new DropDownList());
 			Hashtable got = null;
 			UIType mode = UIType.New;
 			form.ActionEvent += delegate(Hashtable data, UIType type) { got = data; mode = type; };
@@ -111,21 +112,22 @@ namespace Melnovel.UILibrary.Tests
 			TestForm form = new TestForm();
 			DropDownList deep = new DropDownList { ID = "Deep" };
 			form.Box.Controls.Add(deep);
+			form.Box.Controls.Add(new DropDownList());
 			FormConvertUtils.InitDropDownList(form, new Hashtable { { "City", Cities }, { "Deep", new String[] { "x" } } });
 			Assert.Equal("Rome", form.City.Items[1].Value);
 			Assert.Equal("x", deep.Items[0].Value);
 		}
 
 		[Fact]
-		public void InitUIControlLocksThenOpensDirectChildren()
+		public void InitUIControlLocksThenOpensNestedControlsToo()
 		{
 			TestForm form = new TestForm();
 			FormConvertUtils.InitUIControl(form, false);
 			Assert.False(form.Name.Enabled || form.City.Enabled || form.Save.Visible || form.Caption.Enabled);
 			Assert.True(form.Note.Disabled);
-			Assert.True(form.Inner.Enabled);
+			Assert.False(form.Inner.Enabled);
 			FormConvertUtils.InitUIControl(form, true);
-			Assert.True(form.Name.Enabled && form.City.Enabled && form.Save.Visible && form.Caption.Enabled);
+			Assert.True(form.Name.Enabled && form.City.Enabled && form.Save.Visible && form.Caption.Enabled && form.Inner.Enabled);
 			Assert.False(form.Note.Disabled);
 		}
 
