@@ -70,7 +70,7 @@ namespace Melnovel.UILibrary
 		/// </summary>
 		private UIType type = UIType.View;
 		private Hashtable iniSource;
-		private Hashtable iniDate;
+		private Hashtable iniData;
 		public UIType Type
 		{
 			get { return type; }
@@ -83,8 +83,8 @@ namespace Melnovel.UILibrary
 		}
 		public Hashtable IniData
 		{
-			get { return iniDate; }
-			set { iniDate = value; }
+			get { return iniData; }
+			set { iniData = value; }
 		}
 		#endregion
 
