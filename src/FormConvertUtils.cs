@@ -51,14 +51,12 @@ namespace Melnovel.UILibrary
 		/// <param name="ht"></param>
 		public static void Data2UI(Object obj, Hashtable ht)
 		{
-			String key = String.Empty;
 			String value = String.Empty;
 			foreach (Control c in (obj as Control).Controls)
 			{
 				// Controls without an ID are skipped, but their children are still visited below.
 				if (c.ID != null && ht.ContainsKey(c.ID))
 				{
-					key = c.ID;
 					// A null entry for a matching ID throws here.
 					value = ht[c.ID].ToString();
 					if (c is TextBox)
