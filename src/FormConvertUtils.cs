@@ -33,7 +33,7 @@ namespace Melnovel.UILibrary
 				}
 				else if (c.ID != null && c is DropDownList)
 				{
-					ht.Add(c.ID, (c as DropDownList).SelectedValue.ToString());
+					ht.Add(c.ID, (c as DropDownList).SelectedValue);
 				}
 				else if (c.ID != null && c is HtmlTextArea)
 				{
